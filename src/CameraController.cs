@@ -20,8 +20,8 @@ public class CameraController : MonoBehaviour {
     void Update()
     {
 		if (rotatecam) {
-		// Spins child 0 in place at 35 degrees per second.
-		campositions.transform.GetChild(0).transform.RotateAround (campositions.transform.GetChild(0).transform.position,Vector3.up,35*Time.deltaTime);
+		// Spins child 4, RotateCam's view, in place at 35 degrees per second.
+		campositions.transform.GetChild(4).transform.RotateAround (campositions.transform.GetChild(4).transform.position,Vector3.up,35*Time.deltaTime);
 		}
     }
     public void CamPosForPassengers(GameObject obj)
