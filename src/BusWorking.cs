@@ -78,6 +78,7 @@ public class BusWorking : MonoBehaviour {
 				parkingobj.transform.GetChild(0).gameObject.SetActive (false);
 				parkingobj.transform.GetChild(1).gameObject.SetActive (false);
 				parkingcomplete =false;
+				parkcount = 0;
 				vehicleControls.SetActive (false);
 				stationPassengers = parkingobj.transform.FindChild("passengers").gameObject;
 				// The bus is frozen while passengers board, and BackToControls releases it.
@@ -181,7 +182,6 @@ public class BusWorking : MonoBehaviour {
 		// Parking needs all four bay triggers entered at once.
 		if (parkcount == 4) {
 			parkingcomplete = true;
-			parkcount = 0;
 		}
 		if (coll.gameObject.tag == "water") {
 			gamecond.LevelFail ();
@@ -214,6 +214,7 @@ public class BusWorking : MonoBehaviour {
 		if (parkcount < 0) {
 			parkcount = 0;
 		}
+		parkingcomplete = parkcount == 4;
 	
 	}
 }

@@ -18,7 +18,8 @@ public class GameTests {
 		Assert.Matches ("bar 0.00 controls True .* turnsign True", Run (level, Bays + "; wait 1; turn; " + Park + "; wait 1"));
 		Assert.Matches ("bar 0.00 .* turnsign False", Run (level, "exit checkdirection; turn; enter checkdirection; enter park1; enter park2; enter park3; wait 0.1"));
 		Assert.Contains ("bar 0.70", Run (level, "enter park4; wait 0.5"));
-		Assert.Contains ("bar 1.00 controls True", Run (level, "exit park1; wait 0.75"));
+		Assert.Contains ("bar 0.00 controls True", Run (level, "exit park1; wait 1"));
+		Assert.Contains ("bar 1.00 controls True", Run (level, "enter park1; wait 0.75"));
 		Assert.Contains ("bar 0.00 controls False rigidbody FreezeAll turnsign False doorbtn True doors 0 boarded 0 seated 0 camera 5 10x3", Run (level, "wait 0.05"));
 		var stop = level.stops[0].transform;
 		Assert.False (level.bus.parkingbar.activeSelf || stop.GetChild (0).gameObject.activeSelf || stop.GetChild (1).gameObject.activeSelf);
