@@ -45,15 +45,15 @@ public class BusWorking : MonoBehaviour {
 		GameControl.door -= OpenDoor;
 	}
 
-	void OpenDoor(bool temp){
+	void OpenDoor(bool open){
 		
-		if (temp) {
+		if (open) {
 			for (int i = 0; i < doors.transform.childCount; i++) {
 				doors.transform.GetChild (i).GetComponent<Animator> ().SetBool ("dooropen",true);
 			}
 		} 
 
-		// Set even when temp is false, so boarding is accepted whenever the door event fires.
+		// Set even when open is false, so boarding is accepted whenever the door event fires.
 		nowPassengers = true;
 
 	}
